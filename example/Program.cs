@@ -31,33 +31,45 @@ public static class Program
 				Console.WriteLine("no level is playing: only wait works");
 				continue;
 			}
-			switch (command)
+			try
 			{
-				case "turn":
-					PlayerPrefs.SetFloat("xaxis", float.Parse(words[1]));
-					PlayerPrefs.SetFloat("yaxis", float.Parse(words[2]));
-					break;
-				case "wait": Wait(float.Parse(words[1])); break;
-				case "aim":
-					sniper.SwitchControl();
-					sniper.transform.parent.GetChild(3).GetChild(PlayerPrefs.GetInt("GunSelection")).gameObject.SendMessage("AimMoment");
-					break;
-				case "fire":
-					sniper.FireMomentDown();
-					Wait(0.02f);
-					sniper.FireMomentUp();
-					break;
-				case "pause": sniper.Pause(); break;
-				case "resume": sniper.Resume(); break;
-				case "sound": sniper.Sound(); break;
-				case "restart": sniper.Restart(); break;
-				case "menu": sniper.MainMenu(); break;
-				default:
-					Console.WriteLine("commands: turn X Y, wait S, aim, fire, pause, resume, sound, restart, menu");
-					continue;
+				Play(command, words);
+			}
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+			{
+				Console.WriteLine("commands: turn X Y, wait S, aim, fire, pause, resume, sound, restart, menu");
+				continue;
 			}
 			Ended();
 			Show();
+		}
+	}
+
+	static void Play(string command, string[] words)
+	{
+		switch (command)
+		{
+			case "turn":
+				float x = float.Parse(words[1]), y = float.Parse(words[2]);
+				PlayerPrefs.SetFloat("xaxis", x);
+				PlayerPrefs.SetFloat("yaxis", y);
+				break;
+			case "wait": Wait(float.Parse(words[1])); break;
+			case "aim":
+				sniper.SwitchControl();
+				sniper.transform.parent.GetChild(3).GetChild(PlayerPrefs.GetInt("GunSelection")).gameObject.SendMessage("AimMoment");
+				break;
+			case "fire":
+				sniper.FireMomentDown();
+				Wait(0.02f);
+				sniper.FireMomentUp();
+				break;
+			case "pause": sniper.Pause(); break;
+			case "resume": sniper.Resume(); break;
+			case "sound": sniper.Sound(); break;
+			case "restart": sniper.Restart(); break;
+			case "menu": sniper.MainMenu(); break;
+			default: throw new FormatException();
 		}
 	}
 

@@ -51,7 +51,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 	}
 
 	public static class Physics
@@ -77,7 +76,7 @@ namespace UnityEngine
 					far = Math.Min(far, Math.Max(low, high));
 				}
 				if (near <= far)
-					hitInfo = new RaycastHit { collider = box, distance = near, point = origin + ray * near };
+					hitInfo = new RaycastHit { collider = box, distance = near };
 			}
 			return hitInfo.collider != null;
 		}
@@ -167,6 +166,7 @@ namespace UnityEngine
 		}
 
 		public float normalizedTime { get { return time / length; } }
+		// Reads time first, which stops a clip that has reached its end.
 		internal bool playing { get { return time >= 0f && on; } }
 
 		internal void Stop()

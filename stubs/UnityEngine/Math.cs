@@ -53,11 +53,6 @@ namespace UnityEngine
 			Vector3 gap = target - current;
 			return gap.magnitude <= maxDistanceDelta ? target : current + gap.normalized * maxDistanceDelta;
 		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
-		}
 	}
 
 	public struct Quaternion

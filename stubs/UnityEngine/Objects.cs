@@ -84,11 +84,12 @@ namespace UnityEngine
 			return components.OfType<T>().FirstOrDefault();
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		// Active ones only, as Unity's default.
+		public T[] GetComponentsInChildren<T>()
 		{
-			if (!includeInactive && !activeInHierarchy)
+			if (!activeInHierarchy)
 				return new T[0];
-			return components.OfType<T>().Concat(transform.children.SelectMany(child => child.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray();
+			return components.OfType<T>().Concat(transform.children.SelectMany(child => child.gameObject.GetComponentsInChildren<T>())).ToArray();
 		}
 
 		public void SendMessage(string methodName, object value = null)
@@ -476,7 +477,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static int GetInt(string key) { return values.TryGetValue(key, out object value) && value is int number ? number : 0; }
 		public static float GetFloat(string key) { return values.TryGetValue(key, out object value) && value is float number ? number : 0f; }
-		public static string GetString(string key) { return values.TryGetValue(key, out object value) && value is string text ? text : ""; }
 		public static void DeleteAll() { values.Clear(); }
 	}
 
