@@ -35,6 +35,11 @@ public class LevelTests : SceneTest
 		return person.GetChild(person.childCount - 2).gameObject.activeSelf;
 	}
 
+	static bool Faces(Transform person, Transform point)
+	{
+		return Vector3.Dot(person.forward, (point.position - person.position).normalized) > 0.999f;
+	}
+
 	static void GameOver(int condition)
 	{
 		Assert.Equal("GameOver", Application.loadedLevelName);
@@ -265,10 +270,10 @@ public class LevelTests : SceneTest
 		Engine.Run(0.02f);
 		Animator body = walker.GetComponent<Animator>();
 		Assert.Equal(0.2f, body.GetFloat("Run"));
-		Assert.True(Vector3.Dot(walker.transform.forward, (path.GetChild(0).position - walker.transform.position).normalized) > 0.999f);
+		Assert.True(Faces(walker.transform, path.GetChild(0)));
 		walker.gameObject.SendMessage("OnTriggerEnter", path.GetChild(0).GetComponent<Collider>());
 		Assert.False(path.GetChild(0).gameObject.activeSelf);
-		Assert.True(Vector3.Dot(walker.transform.forward, (path.GetChild(1).position - walker.transform.position).normalized) > 0.999f);
+		Assert.True(Faces(walker.transform, path.GetChild(1)));
 		Assert.Equal(0.2f, body.GetFloat("Run"));
 		walker.gameObject.SendMessage("OnTriggerEnter", path.GetChild(1).GetComponent<Collider>());
 		Assert.Equal(0.7f, body.GetFloat("Run"));
