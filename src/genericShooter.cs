@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Drives one weapon each frame: aim zoom, firing, reloading and ammo counts. It copies its
-/// ballistic settings to the raycastfire on rayfirer whenever onstart runs.
+/// ballistic settings to the raycastfire on rayfirer whenever onstart runs, and its current spread
+/// with each shot.
 /// </summary>
 public class genericShooter : MonoBehaviour {
 	//properties saved from when you load a model for a weapon;
@@ -97,7 +98,7 @@ public class genericShooter : MonoBehaviour {
 		}
 		else canfire = true;
 		// While retracted, the weapon slides toward retractPos at 5 units per second and cannot
-		// fire.
+		// fire or aim.
 		if (retract) {
 			canfire = false;
 			transform.localPosition = Vector3.MoveTowards(transform.localPosition, retractPos, 5f * Time.deltaTime);
@@ -107,7 +108,7 @@ public class genericShooter : MonoBehaviour {
 		weaponSway wws = GetComponent<weaponSway>();
 		// Aiming tightens the spread, narrows the sway limit and stops the player from running.
 		// canaim is false for as long as a reload lasts.
-		if (Input.GetButton("Fire3") && canaim) {
+		if (Input.GetButton("Fire3") && canaim && !retract) {
 			inaccuracy = spreadAim;
 			wws.doaim = true;
 			transform.localPosition = Vector3.MoveTowards(transform.localPosition, aimposition, move);
@@ -118,7 +119,7 @@ public class genericShooter : MonoBehaviour {
 		else {
 			inaccuracy = spreadNormal;
 			wws.doaim = false;
-			transform.localPosition = Vector3.MoveTowards(transform.localPosition, normalposition, move);
+			if (!retract) transform.localPosition = Vector3.MoveTowards(transform.localPosition, normalposition, move);
 			weaponnextfield = weaponnormalFOV;
 			nextField = normalFOV;
 			pc.canrun = true;
@@ -192,6 +193,7 @@ public class genericShooter : MonoBehaviour {
 				p.Emit(1);
 			}
 			raycastfire rf = rayfirer.GetComponent<raycastfire>();
+			rf.inaccuracy = inaccuracy;
 			rf.SendMessage("fire", SendMessageOptions.DontRequireReceiver);
 			fireAudioSource.clip = fireSound;
 			// Random pitch between 0.98 and 1.08.

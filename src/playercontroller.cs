@@ -63,7 +63,7 @@ public class playercontroller : MonoBehaviour {
 			// Seconds between steps: at speed 4 a step every 0.75 s, at speed 8 every 0.375 s.
 			// Below 0.5 no step plays, which covers a speed of 0.
 			stepinterval = 3 / current;
-			ac.SetFloat("speed", current, dampTime, 0.2f);
+			ac.SetFloat("speed", current, dampTime, Time.deltaTime);
 			Vector3 tempMoveDirection = move;
 			if (cc.isGrounded && current >= 0.5f && !myAudioSource.isPlaying && Time.time > nextstep) {
 				nextstep = Time.time + stepinterval;
@@ -79,6 +79,9 @@ public class playercontroller : MonoBehaviour {
 					ac.SetBool("jump", true);
 				}
 				else {
+					// On the ground the fall speed drops back to one step of gravity, which keeps
+					// the controller pressed to the ground.
+					moveDirection.y = -gravity * Time.deltaTime;
 					ac.SetBool("jump", false);
 				}
 			}
@@ -110,6 +113,10 @@ public class playercontroller : MonoBehaviour {
 			// Disabling the controller stops all movement and collision for this player.
 			cc.enabled = false;
 		}
+	}
+
+	void OnDestroy() {
+		Destroy(reference.gameObject);
 	}
 
 	void Damage(float damage) {

@@ -21,7 +21,7 @@ public class weaponSway : MonoBehaviour {
 		}
         // Camera turn rate in degrees per second. Divided by 20 and floored, 90°/s gives 4 and
         // −90°/s gives −5.
-        Vector3 delta = (myCamera.transform.eulerAngles - prevRotation) / Time.deltaTime;
+        Vector3 delta = new Vector3(Mathf.DeltaAngle(prevRotation.x, myCamera.transform.eulerAngles.x), Mathf.DeltaAngle(prevRotation.y, myCamera.transform.eulerAngles.y), 0) / Time.deltaTime;
         prevRotation = myCamera.transform.eulerAngles;
         Ytilt = delta.y / 20;
         Xtilt = delta.x / 20;

@@ -3,7 +3,8 @@ using Xunit;
 
 public class WeaponKitTests : SceneTest
 {
-	// A weapon as its prefab joins it, with a target 10 ahead of its rayfirer.
+	// A weapon as its prefab joins it, with a target 2 wide 10 ahead of its rayfirer: wider than
+	// the unaimed spread there.
 	static genericShooter Weapon(out playercontroller target)
 	{
 		new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
@@ -29,6 +30,7 @@ public class WeaponKitTests : SceneTest
 		shooter.rayfirer = new GameObject("Rayfirer", typeof(raycastfire)).transform;
 		GameObject body = new GameObject("Target", typeof(BoxCollider), typeof(Rigidbody), typeof(playercontroller));
 		body.transform.position = new Vector3(0f, 0f, 10f);
+		body.transform.localScale = new Vector3(2f, 2f, 1f);
 		target = body.GetComponent<playercontroller>();
 		target.enabled = false;
 		return shooter;
@@ -66,8 +68,11 @@ public class WeaponKitTests : SceneTest
 		Assert.Equal(18, shooter.currentammo);
 		Assert.Equal(50f, target.hitpoints);
 
+		shooter.speed = 5f;
+		shooter.retractPos = new Vector3(0f, -0.5f, 0f);
 		shooter.gameObject.SendMessage("doRetract");
 		Engine.Run(0.2f);
+		Assert.Equal(-0.5f, shooter.transform.localPosition.y, 3);
 		Press("Fire1");
 		Assert.Equal(18, shooter.currentammo);
 	}
@@ -76,9 +81,15 @@ public class WeaponKitTests : SceneTest
 	public void AimingNarrowsTheViewsAndTheSpreadAndStopsRunning()
 	{
 		genericShooter shooter = Weapon(out playercontroller target);
+		raycastfire rays = shooter.rayfirer.GetComponent<raycastfire>();
+		Engine.Run(0.3f);
+		Press("Fire1");
+		Assert.Equal(shooter.spreadNormal, rays.inaccuracy);
 		Input.SetButton("Fire3", true);
 		Engine.Run(1f);
 		Assert.Equal(shooter.spreadAim, shooter.inaccuracy);
+		Press("Fire1");
+		Assert.Equal(shooter.spreadAim, rays.inaccuracy);
 		Assert.InRange(Camera.main.fieldOfView, 45f, 59f);
 		Assert.InRange(shooter.weaponcamera.fieldOfView, 20f, 59f);
 		Assert.False(shooter.player.GetComponent<playercontroller>().canrun);
@@ -132,6 +143,12 @@ public class WeaponKitTests : SceneTest
 		Input.SetButton("Jump", false);
 		Engine.Run(1f);
 		Assert.Equal(0f, body.transform.position.y);
+		// A long fall lands; walking off a 1 m ledge afterwards starts falling from rest.
+		body.transform.position = new Vector3(0f, 20f, 0f);
+		Engine.Run(2f);
+		body.transform.position = new Vector3(0f, 1f, 0f);
+		Engine.Run(0.1f);
+		Assert.True(body.transform.position.y > 0.5f);
 
 		body.SendMessage("Damage", 100f);
 		Engine.Run(0.02f);

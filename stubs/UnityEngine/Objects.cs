@@ -139,6 +139,8 @@ namespace UnityEngine
 			{
 				component.destroyed = true;
 				(component as MonoBehaviour)?.Refresh();
+				if (component is MonoBehaviour behaviour && behaviour.awoken)
+					behaviour.Call("OnDestroy");
 				Engine.timers.RemoveAll(timer => timer.owner == component);
 			}
 			transform.parent?.children.Remove(transform);
@@ -443,7 +445,7 @@ namespace UnityEngine
 		{
 			loadedLevelName = name;
 			foreach (GameObject obj in GameObject.all.Where(obj => obj.transform.parent == null).ToList())
-				obj.Kill();
+				Object.Destroy(obj);
 			Engine.timers.Clear();
 		}
 	}
