@@ -25,15 +25,15 @@ public class ContractKiller : MonoBehaviour
         // them on, and nothing here turns the others off.
         if (PlayerPrefs.GetInt("GunSelection") == 1)
         {
-            transform.transform.GetChild(3).transform.GetChild(1).gameObject.SetActive(true);
+            transform.GetChild(3).transform.GetChild(1).gameObject.SetActive(true);
         }
         if (PlayerPrefs.GetInt("GunSelection") == 2)
         {
-            transform.transform.GetChild(3).transform.GetChild(2).gameObject.SetActive(true);
+            transform.GetChild(3).transform.GetChild(2).gameObject.SetActive(true);
         }
         if (PlayerPrefs.GetInt("GunSelection") == 3)
         {
-            transform.transform.GetChild(3).transform.GetChild(3).gameObject.SetActive(true);
+            transform.GetChild(3).transform.GetChild(3).gameObject.SetActive(true);
         }
         // Level n turns on child n-1 of "Levels", so that object needs at least 15 children in
         // level order.
