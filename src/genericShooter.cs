@@ -88,9 +88,9 @@ public class genericShooter : MonoBehaviour {
 		// Eases each field of view toward its target by about 2 × deltaTime of the gap per frame.
 		// At 60 fps that is about 3% per frame.
 		float fieldsmoothed = Mathf.Lerp(Camera.main.fieldOfView, nextField, Time.deltaTime * 2);
-		float warmerasmoothed = Mathf.Lerp(weaponcamera.fieldOfView, weaponnextfield, Time.deltaTime * 2);
+		float weaponfieldsmoothed = Mathf.Lerp(weaponcamera.fieldOfView, weaponnextfield, Time.deltaTime * 2);
 		Camera.main.fieldOfView = fieldsmoothed;
-		weaponcamera.fieldOfView = warmerasmoothed;
+		weaponcamera.fieldOfView = weaponfieldsmoothed;
 		playercontroller pc = player.GetComponent<playercontroller>();
 		bool run = pc.running;
 		if (run) {
@@ -218,14 +218,13 @@ public class genericShooter : MonoBehaviour {
 	void reload() {
 		if (!GetComponent<Animation>().isPlaying && canreload) {
 			//don't overload please!
-			float a = audioTime;
 			float f = GetComponent<Animation>()[reloadAnim.name].length * frame;
 			StartCoroutine(setreload(GetComponent<Animation>()[reloadAnim.name].length - f));
 			StartCoroutine(deactivateShell((GetComponent<Animation>()[reloadAnim.name].length * 0.5f) - f));
 			myAudioSource.clip = reloadSound;
 			myAudioSource.loop = false;
 			myAudioSource.volume = 1f;
-			myAudioSource.time = a;
+			myAudioSource.time = audioTime;
 			myAudioSource.Play();
 			GetComponent<Animation>()[reloadAnim.name].time = f;
 			GetComponent<Animation>().Play(reloadAnim.name);
