@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class EscapeDoor : MonoBehaviour
 {
-    private Transform recCamere;
+    private Transform recCamera;
 
     void Start()
     {
-        recCamere = GameObject.Find("RecordingCamera").transform.GetChild(0).transform;
+        recCamera = GameObject.Find("RecordingCamera").transform.GetChild(0).transform;
     }
 
     void OnTriggerEnter(Collider col)
@@ -17,7 +17,7 @@ public class EscapeDoor : MonoBehaviour
         if(col.gameObject.tag == "Farmer" || col.gameObject.tag == "StreetSweeper" || col.gameObject.tag == "ToughGuy" || col.gameObject.tag == "FatGuy" || col.gameObject.tag == "TallGuy" || col.gameObject.tag == "ManA" || col.gameObject.tag == "ManB" || col.gameObject.tag == "ManC" || col.gameObject.tag == "ManD")
         {
             transform.GetChild(0).gameObject.SetActive(true);
-            recCamere.gameObject.SetActive(true);
+            recCamera.gameObject.SetActive(true);
         }
     }
 }
