@@ -21,8 +21,8 @@ public class AimPoint : MonoBehaviour
     public float speedToRotate;
 
     Touch touch;
-    float yRotaion;
-    float xRotaion;
+    float yRotation;
+    float xRotation;
     
     public delegate void Inactive();
     public static event Inactive InactiveThreat;
@@ -112,9 +112,9 @@ public class AimPoint : MonoBehaviour
 
         // These are quaternion components, not angles. When x leaves (-0.5, 0.5) the rotation is
         // reset to identity instead of applying more input.
-        yRotaion = transform.rotation.y;
-        xRotaion = transform.rotation.x;
-        if (xRotaion < 0.5 && xRotaion > -0.5)
+        yRotation = transform.rotation.y;
+        xRotation = transform.rotation.x;
+        if (xRotation < 0.5 && xRotation > -0.5)
         {
             transform.Rotate (-PlayerPrefs.GetFloat ("yaxis") * Time.deltaTime * speedToRotate, PlayerPrefs.GetFloat ("xaxis") * Time.deltaTime * speedToRotate, 0);
         }
